@@ -109,7 +109,7 @@ namespace optimaEdi
 
         public static void WydrukTrwale(int rok) => E.Wykonaj("delete from amortyzacja where rok=@p0; insert into amortyzacja select id,@p0,m,round(wartosc*stawka/100/12,2) from trwale,generate_series(1,12) m where make_date(@p0,m,1)>data", rok);
 
-        public static void UruchomProcedure(string proc, string parms) => E.Wykonaj("call " + proc + "(" + parms + ")");
+        public static void UruchomProcedure(string proc, string parms) => E.Wykonaj((string)E.Pobierz("select format('call %s(%s)',@p0::regproc,(select string_agg(quote_literal(x),',') from string_to_table(@p1,',') x))", proc, parms).Rows[0][0]);
 
         public static void ZestawieniaKsiegowe() => E.Wykonaj("delete from zestawienia; insert into zestawienia select konto,sum(wn),sum(ma) from dekrety group by konto");
 

@@ -397,7 +397,7 @@ namespace csharp.activex.sample
         [DispId(29)]
         string RozliczenieProdukcji(CDNBase.ILogin login,int DokumentId);
 
-        [DispId(29)]
+        [DispId(30)]
         string ZmianyKompletacji(CDNBase.ILogin login);
 
     }
