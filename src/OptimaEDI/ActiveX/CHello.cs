@@ -178,7 +178,7 @@ namespace csharp.activex.sample
         public string UruchomSchematFunkcja(CDNBase.ILogin login, int schematId, bool pokazform, bool pokazEkran, bool import, bool procedura)
         {
             optimaEdi.OptimaErp.initLib(login);
-            ((Erp)Program.ERP).PolaczSql();
+            Program.ERP.PolaczSql();
             if (schematId == 0)
                 UruchomSchemat.UruchomSchematZFormularza();
             else
@@ -189,7 +189,7 @@ namespace csharp.activex.sample
         public string UruchomZebraPrint(CDNBase.ILogin login, int schematId, int ileKopii, string parms)
         {
             optimaEdi.OptimaErp.initLib(login);
-            ((Erp)Program.ERP).PolaczSql();
+            Program.ERP.PolaczSql();
             ZebraProcesor.ileKopi = ileKopii;
             try
             {
@@ -205,7 +205,7 @@ namespace csharp.activex.sample
         public string UruchomSchematParms(CDNBase.ILogin login, int schematId, string parms)
         {
             optimaEdi.OptimaErp.initLib(login);
-            ((Erp)Program.ERP).PolaczSql();
+            Program.ERP.PolaczSql();
             Erp.ERP.uruchomSchemat(dsSchematyImportu.getSchemat(schematId),
                     new dokForm(),
                    new ImportZdalnyForm(), false, false, false, false, parms);
@@ -281,7 +281,7 @@ namespace csharp.activex.sample
        public string UruchomSchematy(CDNBase.ILogin login, string schematy)
         {
             optimaEdi.OptimaErp.initLib(login);
-            ((Erp)Program.ERP).PolaczSql();
+            Program.ERP.PolaczSql();
 
             String[] lista = schematy.Trim().Split(new Char[] {','});
             foreach (string sch in lista)
