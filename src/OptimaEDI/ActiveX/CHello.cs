@@ -287,12 +287,11 @@ namespace csharp.activex.sample
             foreach (string sch in lista)
             {
                 int schematId = Int32.Parse(sch);
-                String parms = "";
                 Log.LogAdd("Uruchom schmemat :" + schematId, 0, "", 0);
                 Log.LogAdd("ERP.ERP ="+(Erp.ERP == null).ToString(), 0, "", 0);
                 Erp.ERP.uruchomSchemat(dsSchematyImportu.getSchemat(schematId),
                         new dokForm(),
-                       new ImportZdalnyForm(), false, false, true, true,parms);
+                       new ImportZdalnyForm(), false, false, true, true, "");
             }
 
 
